@@ -1,0 +1,15 @@
+// Stand-in for the Unity engine's Debug: writes each message to the console.
+using System;
+
+namespace UnityEngine {
+	public static class Debug {
+
+		public static void Log(object message) {
+			Console.Out.WriteLine(message);
+		}
+
+		public static void LogError(object message) {
+			Console.Error.WriteLine(message);
+		}
+	}
+}
