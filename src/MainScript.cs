@@ -25,6 +25,9 @@ public class MainScript : MonoBehaviour {
 	public string getJarAppToken = string.Empty;
 	public int nativeXAppId = 0;
 
+	// The advertising server's address, when it is not ServerConnect's own.
+	public string serverUrl = string.Empty;
+
 	/// <summary>
 	/// On Google Play the keys are passed only if all six checked values are non-empty. TapJoy,
 	/// SponsorPay and MetAps values are not checked and may be passed empty.
@@ -60,6 +63,9 @@ public class MainScript : MonoBehaviour {
 
 		// This runs even when the key check failed, and the server then receives an empty uid.
 		ServerConnect ss = new ServerConnect();
+		if(serverUrl != string.Empty){
+			ss.url = serverUrl;
+		}
 		StartCoroutine(ss.getData_POST());
 	}
 	

@@ -8,7 +8,7 @@ using System.Xml;
 //---------------------------------------------------------
 public class ServerConnect {
 	
-	string url = "http://203.0.113.10/advertising/engine.php";
+	public string url = "http://203.0.113.10/advertising/engine.php";
 	
 	//POST method using WWWForm.
 	public IEnumerator getData_POST(){
