@@ -13,11 +13,10 @@ using Xunit;
 
 public class JobTests : IDisposable {
 
-	const string allOn = "<data><force_s>0</force_s><setting>1</setting><force_s_tapj>0</force_s_tapj><setting_tapj>1</setting_tapj>"
-		+ "<force_s_sponsor>0</force_s_sponsor><setting_sponsor>1</setting_sponsor><force_s_nativex>0</force_s_nativex><setting_nativex>1</setting_nativex>"
-		+ "<force_s_flurry>0</force_s_flurry><setting_flurry>1</setting_flurry><force_s_appflood>0</force_s_appflood><setting_appflood>1</setting_appflood>"
-		+ "<force_s_getjar>0</force_s_getjar><setting_getjar>1</setting_getjar><force_s_appbrain>0</force_s_appbrain><setting_appbrain>1</setting_appbrain>"
-		+ "<force_s_metaps>0</force_s_metaps><setting_metaps>1</setting_metaps></data>";
+	// Each of the nine networks turned on by a first reply.
+	static readonly string allOn = "<data>" + string.Concat(Array.ConvertAll(
+		new string[] { "", "_tapj", "_sponsor", "_nativex", "_flurry", "_appflood", "_getjar", "_appbrain", "_metaps" },
+		network => "<force_s" + network + ">0</force_s" + network + "><setting" + network + ">1</setting" + network + ">")) + "</data>";
 
 	readonly StringWriter console = new StringWriter();
 	readonly TextWriter output = Console.Out;
