@@ -6,7 +6,7 @@ using System.Net.Http;
 
 namespace UnityEngine {
 	public class WWWForm {
-		public readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
+		internal readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
 
 		public void AddField(string fieldName, string value) {
 			fields.Add(new KeyValuePair<string, string>(fieldName, value));
