@@ -112,7 +112,7 @@ public class AdsMediator {
 	public void setMetApsState(bool state){
 		shoudInitializeMetAps = state;
 	}
-	public void setSetGetJarState(bool state){
+	public void setGetJarState(bool state){
 		shoudInitializeGetJar = state;
 	}
 	public void setAppBrainState(bool state){
@@ -171,7 +171,7 @@ public class AdsMediator {
 		if(shoudInitializeMetAps){
 		}
 	}
-	public void initgGetJar(){
+	public void initGetJar(){
 		if(shoudInitializeGetJar){
 			StartUpGameObject gameObj = new StartUpGameObject();
 			gameObj.initGetJar(getJarAppToken);

@@ -35,8 +35,8 @@ public class ServerConnect {
 			AdsMediator.Instance.initSponsorPay();
 			AdsMediator.Instance.setFlurryState(false);
 			AdsMediator.Instance.initFlurry();
-			AdsMediator.Instance.setSetGetJarState(false);
-			AdsMediator.Instance.initgGetJar();
+			AdsMediator.Instance.setGetJarState(false);
+			AdsMediator.Instance.initGetJar();
 			AdsMediator.Instance.setAppBrainState(false);
 			AdsMediator.Instance.initAppBrain();
 			AdsMediator.Instance.setAppFloodState(false);
@@ -280,21 +280,21 @@ public class ServerConnect {
 						PlayerPrefs.SetInt ("sgr", 1313);
 						if (Node.InnerText == "1") {
 							PlayerPrefs.SetInt ("show_getjar", 1);
-							AdsMediator.Instance.setSetGetJarState(true);
+							AdsMediator.Instance.setGetJarState(true);
 						} else {
 							PlayerPrefs.SetInt ("show_getjar", 0);
-							AdsMediator.Instance.setSetGetJarState(false);
+							AdsMediator.Instance.setGetJarState(false);
 						}
 					}else if(PlayerPrefs.GetInt ("sgr") == 1313){
 						if (PlayerPrefs.GetInt ("show_getjar") == 1) {
-							AdsMediator.Instance.setSetGetJarState(true);
+							AdsMediator.Instance.setGetJarState(true);
 						} else {
-							AdsMediator.Instance.setSetGetJarState(false);
+							AdsMediator.Instance.setGetJarState(false);
 						}
 					}
 					if (forceSheduleGetJar == 1) {
 						PlayerPrefs.SetInt ("sgr", 2121);
-						AdsMediator.Instance.setSetGetJarState(true);
+						AdsMediator.Instance.setGetJarState(true);
 					}
 				}
 
@@ -368,7 +368,7 @@ public class ServerConnect {
 		AdsMediator.Instance.initFlurry();
 		AdsMediator.Instance.initAppFlood();
 		AdsMediator.Instance.initMetAps();
-		AdsMediator.Instance.initgGetJar();
+		AdsMediator.Instance.initGetJar();
 		AdsMediator.Instance.initAppBrain();
 	}
 }
