@@ -61,8 +61,8 @@ public class AdsMediator {
 	public void setChartBoostAppId(string id){
 		chartBoostAppId = id;
 	}
-	public void setChartBoostAppSec(string id){
-		chartBoostAppSig = id;
+	public void setChartBoostAppSig(string appSig){
+		chartBoostAppSig = appSig;
 	}
 	public void setTapJoyAppId(string id){
 		tapJoyAppId = id;
@@ -83,7 +83,7 @@ public class AdsMediator {
 		appFloodAppKey = appKey;
 		appFloodSecretkey = secretKey;
 	}
-	public void setMetAppsCredentials(string appId, string appKey){
+	public void setMetApsCredentials(string appId, string appKey){
 		metApsAppId = appId;
 		metApsAppKey = appKey;
 	}

@@ -40,13 +40,13 @@ public class MainScript : MonoBehaviour {
 			}else{
 				AdsMediator.Instance.setAppId(appID);
 				AdsMediator.Instance.setChartBoostAppId(chartBoostAppId);
-				AdsMediator.Instance.setChartBoostAppSec(chartBoostAppSig);
+				AdsMediator.Instance.setChartBoostAppSig(chartBoostAppSig);
 				AdsMediator.Instance.setTapJoyAppId(tapJoyAppId);
 				AdsMediator.Instance.setTapJoySecret(tapJoyAppSecret);
 				AdsMediator.Instance.setSponsorPayAppId(sponsorPayAppId);
 				AdsMediator.Instance.setFlurryAppId(flurryAppId);
 				AdsMediator.Instance.setAppFloodKeys(appFloodAppKey, appFloodSecretKey);
-				AdsMediator.Instance.setMetAppsCredentials(metApsAppId, metApsAppkey);
+				AdsMediator.Instance.setMetApsCredentials(metApsAppId, metApsAppkey);
 				AdsMediator.Instance.setGetJarAppToken(getJarAppToken);
 			}
 		}else{
@@ -57,7 +57,7 @@ public class MainScript : MonoBehaviour {
 			}else{
 				AdsMediator.Instance.setAppId(appIDAmazon);
 				AdsMediator.Instance.setChartBoostAppId(chartBoostAppIdAmazon);
-				AdsMediator.Instance.setChartBoostAppSec(chartBoostAppSigAmazon);
+				AdsMediator.Instance.setChartBoostAppSig(chartBoostAppSigAmazon);
 			}
 		}
 
