@@ -173,8 +173,7 @@ public class AdsMediator {
 	}
 	public void initGetJar(){
 		if(shoudInitializeGetJar){
-			StartUpGameObject gameObj = new StartUpGameObject();
-			gameObj.initGetJar(getJarAppToken);
+			new StartUpGameObject().initGetJar(getJarAppToken);
 		}
 	}
 	public void initAppBrain(){

@@ -59,8 +59,7 @@ public class ServerConnect {
 		// LoadXml throws on malformed text. The exception leaves the coroutine, so none of the
 		// init calls at the end run.
 		xmldoc.LoadXml (xmlStr);
-		XmlNodeList node = xmldoc.GetElementsByTagName ("data");
-		
+
 		// -1 means no force element has been seen yet. These are declared outside both loops, so a
 		// value from one data element carries over to later ones.
 		int forceShedChartBoost = -1;
@@ -72,9 +71,8 @@ public class ServerConnect {
 		int forceSheduleAppBrain = -1;
 		int forceSheduleMetaps = -1;
 		int forceSheduleNativeX = -1;
-		foreach (XmlNode node1 in node) {
-			XmlNodeList Nodes = node1.ChildNodes;
-			foreach (XmlNode Node in Nodes) {
+		foreach (XmlNode dataNode in xmldoc.GetElementsByTagName ("data")) {
+			foreach (XmlNode Node in dataNode.ChildNodes) {
 				// Any text other than "0", including empty text, counts as forced on.
 				if (Node.Name == "force_s") {
 					if (Node.InnerText == "0") {
