@@ -62,11 +62,11 @@ public class MainScript : MonoBehaviour {
 		}
 
 		// This runs even when the key check failed, and the server then receives an empty uid.
-		ServerConnect ss = new ServerConnect();
+		ServerConnect serverConnect = new ServerConnect();
 		if(serverUrl != string.Empty){
-			ss.url = serverUrl;
+			serverConnect.url = serverUrl;
 		}
-		StartCoroutine(ss.getData_POST());
+		StartCoroutine(serverConnect.getData_POST());
 	}
 	
 	void Update () {
