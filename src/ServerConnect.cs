@@ -62,7 +62,7 @@ public class ServerConnect {
 
 		// -1 means no force element has been seen yet. These are declared outside both loops, so a
 		// value from one data element carries over to later ones.
-		int forceShedChartBoost = -1;
+		int forceSheduleChartBoost = -1;
 		int forceSheduleTapjoy = -1;
 		int forceSheduleSponsorPay = -1;
 		int forceSheduleFlurry = -1;
@@ -76,9 +76,9 @@ public class ServerConnect {
 				// Any text other than "0", including empty text, counts as forced on.
 				if (Node.Name == "force_s") {
 					if (Node.InnerText == "0") {
-						forceShedChartBoost = 0;
+						forceSheduleChartBoost = 0;
 					} else {
-						forceShedChartBoost = 1;
+						forceSheduleChartBoost = 1;
 					}
 				}
 				// Example. On a first run with force_s=0 and setting=1, sc is stored as 1313,
@@ -88,7 +88,7 @@ public class ServerConnect {
 				if (Node.Name == "setting") {
 					// GetInt returns 0 for a missing key, so a first run takes this branch when
 					// force is 0.
-					if (PlayerPrefs.GetInt ("sc") != 1313 && forceShedChartBoost == 0) {
+					if (PlayerPrefs.GetInt ("sc") != 1313 && forceSheduleChartBoost == 0) {
 						PlayerPrefs.SetInt ("sc", 1313);
 						if (Node.InnerText == "1") {
 							PlayerPrefs.SetInt ("show_chart", 1);
@@ -106,7 +106,7 @@ public class ServerConnect {
 					}
 					// Forced on overrides the stored choice. Writing 2121 makes the key differ
 					// from 1313, so the next reply with force 0 stores its setting afresh.
-					if (forceShedChartBoost == 1) {
+					if (forceSheduleChartBoost == 1) {
 						PlayerPrefs.SetInt ("sc", 2121);
 						AdsMediator.Instance.setChartBoostState(true);
 					}
